@@ -14,7 +14,7 @@ using Com.Adjust.Sdk;
 
 namespace CalsaVo
 {
-    [Activity(Label = "mycontent")]
+    [Activity(Label = "mycontent", MainLauncher = true)]
     public class mycontent : Activity
     {
         ProgressDialog Progressbar;
