@@ -86,7 +86,8 @@ namespace Android.Webkit
         public string Url => history.Count > 0 ? history.Peek() : null;
         public void SetWebViewClient(WebViewClient webViewClient) => client = webViewClient;
         public void LoadUrl(string url) { history.Push(url); Show(); }
-        public void GoBack() { if (history.Count > 1) { history.Pop(); Show(); } }
+        public bool CanGoBack() => history.Count > 1;
+        public void GoBack() { if (CanGoBack()) { history.Pop(); Show(); } }
 
         void Show() { Console.WriteLine("Page loaded: " + Url); client?.OnPageFinished(this, Url); }
     }
@@ -107,7 +108,6 @@ namespace Android.App
 
         public interface IActivityLifecycleCallbacks
         {
-            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
             void OnActivityResumed(Activity activity);
             void OnActivityPaused(Activity activity);
         }
@@ -117,14 +117,14 @@ namespace Android.App
     {
         readonly Dictionary<int, View> views = new Dictionary<int, View>();
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
-        public virtual void OnBackPressed() { }
+        public bool IsFinishing { get; private set; }
+        public virtual void OnBackPressed() => IsFinishing = true;
         public View FindViewById(int id) => views.GetValueOrDefault(id);
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
 
         public void Start()
         {
             OnCreate(null);
-            Application.Callbacks.ForEach(c => c.OnActivityCreated(this, null));
             Application.Callbacks.ForEach(c => c.OnActivityResumed(this));
         }
 
@@ -155,6 +155,6 @@ namespace Android.App
         public void SetMessage(string text) => message = text;
         public void SetProgressStyle(ProgressDialogStyle style) { }
         public void Show() => Console.WriteLine("Dialog shown: " + message);
-        public void Hide() => Console.WriteLine("Dialog hidden");
+        public void Dismiss() => Console.WriteLine("Dialog dismissed");
     }
 }

@@ -93,5 +93,8 @@ public class JobTests
         web.LoadUrl("https://contenthost.example/next.html");
         screen.OnBackPressed();
         Assert.Equal("https://contenthost.example/m.html", web.Url);
+        Assert.False(screen.IsFinishing);
+        screen.OnBackPressed();
+        Assert.True(screen.IsFinishing);
     }
 }

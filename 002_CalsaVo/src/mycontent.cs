@@ -50,7 +50,14 @@ namespace CalsaVo
 
         public override void OnBackPressed()
         {
-            mywebview?.GoBack();
+            if (mywebview?.CanGoBack() == true)
+            {
+                mywebview.GoBack();
+            }
+            else
+            {
+                base.OnBackPressed();
+            }
         }
 
         public async Task gotortAsync()
@@ -129,7 +136,7 @@ namespace CalsaVo
 
                 try
                 {
-                    mainactivity.Progressbar.Hide();
+                    mainactivity.Progressbar.Dismiss();
                 }
                 catch { }
             }
