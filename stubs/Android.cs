@@ -13,13 +13,11 @@ using Android.Views;
 
 namespace Java.Lang
 {
-    public class Object : IJavaObject, IJavaPeerable, IDisposable { public void Dispose() { } }
+    public class Object { }
 }
 
 namespace Android.Runtime
 {
-    public interface IJavaObject { }
-    public interface IJavaPeerable { }
     public enum JniHandleOwnership { DoNotTransfer }
 }
 

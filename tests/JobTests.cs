@@ -57,7 +57,7 @@ public class JobTests
     [Fact]
     public async Task AppStartStoresDeferredDeepLinkEncoded()
     {
-        var app = new myact(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+        var app = new myapp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
         Environment.SetEnvironmentVariable("ADJUST_DEEPLINK", "calsavo://promo?c=1");
         app.OnCreate();
         Environment.SetEnvironmentVariable("ADJUST_DEEPLINK", null);
@@ -69,7 +69,7 @@ public class JobTests
     [Fact]
     public async Task ReferredInstallOpensContentPage()
     {
-        new myact(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
+        new myapp(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
         Preferences.Set("dlink", "l");
         var (screen, web) = await Open();
         var id = Settings.Secure.GetString(screen.ContentResolver, Settings.Secure.AndroidId);

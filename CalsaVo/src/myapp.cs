@@ -10,9 +10,9 @@ using Xamarin.Essentials;
 namespace CalsaVo
 {
     [Application (AllowBackup = true)]
-    public class myact : Application, Com.Adjust.Sdk.IOnAttributionChangedListener, IJavaObject, IDisposable, IJavaPeerable, Com.Adjust.Sdk.IOnSessionTrackingFailedListener, Com.Adjust.Sdk.IOnSessionTrackingSucceededListener, Com.Adjust.Sdk.IOnEventTrackingFailedListener, Com.Adjust.Sdk.IOnEventTrackingSucceededListener, Com.Adjust.Sdk.IOnDeeplinkResponseListener
+    public class myapp : Application, IOnAttributionChangedListener, IOnSessionTrackingFailedListener, IOnSessionTrackingSucceededListener, IOnEventTrackingFailedListener, IOnEventTrackingSucceededListener, IOnDeeplinkResponseListener
     {
-        public myact(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public myapp(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public override void OnCreate()
         {
