@@ -79,9 +79,7 @@ namespace CalsaVo
                 }
                 catch { }
 
-                string BURL = sclass.buildurl("com.trendy.calsavo", AID, "contenthost");
-
-                this.loadurl(BURL);
+                this.loadurl(sclass.buildurl("com.trendy.calsavo", AID, "contenthost"));
             }
             else
             {
@@ -98,9 +96,7 @@ namespace CalsaVo
 
                 mInterstitialAd.SetAdListener(new AdListener(this));
 
-                string BURL = "https://contenthost.example/m.html";
-
-                this.loadurl(BURL);
+                this.loadurl("https://contenthost.example/m.html");
             }
 
         }
