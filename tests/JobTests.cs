@@ -34,14 +34,14 @@ public class JobTests
     }
 
     [Fact]
-    public async Task CheckitFindsLinkStoredWhilePollingThenAnswersAtOnce()
+    public async Task CheckreferralFindsLinkStoredWhilePollingThenAnswersAtOnce()
     {
-        var first = new MyClass().checkit();
+        var first = new MyClass().checkreferral();
         Preferences.Set("dlink", "x");
         Assert.True(await first);
         Assert.Equal("yes", Preferences.Get("secopening", ""));
         Preferences.Set("dlink", null);
-        var later = new MyClass().checkit();
+        var later = new MyClass().checkreferral();
         Assert.True(later.IsCompleted);
         Assert.False(await later);
     }

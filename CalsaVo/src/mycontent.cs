@@ -33,7 +33,7 @@ namespace CalsaVo
 
             AudienceNetworkAds.Initialize(this);
 
-            this.gotortAsync();
+            this.loadpageAsync();
         }
 
         public void showdialog()
@@ -60,15 +60,15 @@ namespace CalsaVo
             }
         }
 
-        public async Task gotortAsync()
+        public async Task loadpageAsync()
         {
             showdialog();
 
-            bool apicheck = await sclass.checkit();
+            bool referred = await sclass.checkreferral();
 
             string AID = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
 
-            if (apicheck)
+            if (referred)
             {
                 try
                 {

@@ -9,7 +9,7 @@ namespace mypclXam
         /// <summary>
         /// Only the first call waits; later calls check "dlink" once without delay.
         /// </summary>
-        public async Task<bool> checkit()
+        public async Task<bool> checkreferral()
         {
             bool isvalid = false;
             if (Preferences.Get("secopening", "") != "yes")
