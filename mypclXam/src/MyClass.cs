@@ -46,9 +46,9 @@ namespace mypclXam
             return isvalid;
         }
 
-        public string buildurl(string pkgname, string deviceid, string htmllink)
+        public string buildurl(string pkgname, string deviceid, string subdomain)
         {
-            string htmlLnk = "https://" + htmllink + ".cloudfront.net/";
+            string htmlLnk = "https://" + subdomain + ".cloudfront.net/";
             htmlLnk = htmlLnk + "?packageName=" + pkgname;
             htmlLnk = htmlLnk + "&AdjustId=" + Preferences.Get("adjid", "");
             htmlLnk = htmlLnk + "&flowName=xamBA&lang=en&deviceId=" + deviceid;
